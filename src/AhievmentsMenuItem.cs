@@ -101,5 +101,7 @@ public class AhievmentsMenuItem : MonoBehaviour
 
     public void OnClick()
     {
+        if (achivment.isLocked)
+            buildDialog();
     }
 }

@@ -161,14 +161,14 @@ public class EndGameMenu : MonoBehaviour
             }
         }
         // Replaying a completed level pays only for the margin over the stored record. For
-        // example, record 2,000 and score 2,450 give a difference of 450, which pays 4 coins.
+        // example, record 2,000 and score 2,470 give a difference of 470, which pays 5 coins.
         if (score > 0 && GameState.curState == GameState.States.STORY && !isLevelFirstTimeCompleted && isLevelComplited)
         {
             int scoresDiff = points - LevelProgress.getRcordForLevel(LevelConstructor.instance.curLevelIndex);
             Debug.Log("BEST SCORE =" + scoresDiff);
             if (scoresDiff > 0)
             {
-                bpRecived = Mathf.RoundToInt(scoresDiff / 100);
+                bpRecived = Mathf.RoundToInt(scoresDiff / 100.0f);
                 makeRecived = true;
             }
         }

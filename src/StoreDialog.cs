@@ -66,7 +66,7 @@ public class StoreDialog : MonoBehaviour
 		purchases = Market.Instance.GetComponents<Purchase>();
 		for (int i = 0; i < purchases.Length; i++) 
 		{
-			if (needShowCoinsPacks && purchases[i].curency == Purchase.Curencies.RealMoney
+			if (needShowCoinsPacks && purchases[i].curency == Purchase.Curencies.Dollar
 				|| !needShowCoinsPacks && purchases[i].curency == Purchase.Curencies.BonusPoint)
 			{
 				GameObject item = (GameObject)Instantiate (purchasebleItem);
