@@ -72,7 +72,6 @@ namespace UnityEngine
             Vector3 d = target - current;
             return d.magnitude <= maxDistance || d.magnitude == 0 ? target : current + (maxDistance / d.magnitude) * d;
         }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Rect
