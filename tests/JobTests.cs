@@ -55,6 +55,7 @@ public class JobTests : Play
         Act("type NameField bob");
         string menu = Act("click Share");
         Assert.StartsWith("[modMenu]", menu);
+        Assert.Contains("analytics: event SCORE_PUBLISHED", Log);
         Assert.Contains("<color=red>1. bob  -  1260</color>", menu);
         Assert.Contains("text ScoreTable: 1. bob  -  1260", Act("swipe left"));
     }
