@@ -109,7 +109,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return EngineHost.roots.ToList().SelectMany(r => EngineHost.Tree(r, false)).FirstOrDefault(g => g.name == name);
+            return EngineHost.SceneObjects().FirstOrDefault(g => g.name == name);
         }
     }
 

@@ -151,9 +151,12 @@ namespace UnityEngine
                 foreach (GameObject d in Tree(child.gameObject, includeInactive, shownOnly)) yield return d;
         }
 
+        /// <summary>The active objects of the scene, the persistent ones included.</summary>
+        internal static IEnumerable<GameObject> SceneObjects() { return roots.ToList().SelectMany(r => Tree(r, false)); }
+
         internal static IEnumerable<Object> FindAll(Type type)
         {
-            return roots.ToList().SelectMany(r => Tree(r, false)).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.dying);
+            return SceneObjects().SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.dying);
         }
 
         static List<MonoBehaviour> Behaviours() { return FindAll(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToList(); }
