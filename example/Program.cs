@@ -31,16 +31,34 @@ public static class Program
     }
 
     /// <summary>
-    /// One action: click NAME, swipe left|right, type FIELD TEXT, key escape or wait SECONDS. Every
-    /// action but wait is followed by a second of frames; then the screen is described.
+    /// One action: click NAME, swipe left|right, type FIELD TEXT, key escape, wait SECONDS, or the
+    /// board's score POINTS, break, offer and end in a game scene. Every action but wait is followed
+    /// by a second of frames; then the screen is described.
     /// </summary>
     public static string Act(string line)
     {
         string[] words = line.Split(new[] { ' ' }, 2);
         string target = words.Length > 1 ? words[1] : string.Empty;
+        Board board = UnityEngine.Object.FindObjectOfType<Board>();
         bool done = true;
         switch (words[0])
         {
+            case "score":
+                int points = 0;
+                done = board != null && int.TryParse(target, out points);
+                if (done) board.Turn(points);
+                break;
+            case "break":
+                done = board != null && board.BreakFrozenCell();
+                break;
+            case "offer":
+                done = board != null;
+                if (done) board.OfferMore();
+                break;
+            case "end":
+                done = board != null;
+                if (done) board.EndRound();
+                break;
             case "click":
                 done = EngineHost.Click(target);
                 break;

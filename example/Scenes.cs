@@ -215,6 +215,7 @@ public static class Scenes
         seconds.AddComponent<Text>();
         seconds.AddComponent<Timer>();
         Obj("DialogManager").AddComponent<DialogManager>();
+        Obj("Board").AddComponent<Board>();
     }
 
     static void EndGameScene()

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -127,13 +128,21 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder("[" + Application.loadedLevelName + "]\n");
             foreach (Component c in Visible())
             {
-                if (c is Button) sb.Append("  button " + c.name + "\n");
+                if (c is Button) sb.Append("  button " + c.name + Colour(c.GetComponent<Image>()) + "\n");
                 else if (c is Text) sb.Append("  text " + c.name + ": " + ((Text)c).text.Replace("\n", "\n    ") + "\n");
                 else if (c is InputField) sb.Append("  input " + c.name + ": " + ((InputField)c).text + "\n");
             }
             foreach (string label in guiLabels) sb.Append("  gui label: " + label + "\n");
             foreach (string label in guiButtons) sb.Append("  gui button: " + label + "\n");
             return sb.ToString();
+        }
+
+        /// <summary>A button's image colour, when it is not white.</summary>
+        static string Colour(Image image)
+        {
+            if (image == null || image.color.Equals(Color.white)) return string.Empty;
+            Color c = image.color;
+            return string.Format(CultureInfo.InvariantCulture, " (image colour {0} {1} {2})", c.r, c.g, c.b);
         }
 
         static IEnumerable<Component> Visible()

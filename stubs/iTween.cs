@@ -1,5 +1,6 @@
 // Stand-in for the tween library: ScaleBy really scales its object toward the amount each frame,
-// looping or ping-ponging, until StopByName removes it.
+// looping or ping-ponging, until StopByName removes it. Both print their call with the object's name.
+using System;
 using System.Collections;
 using UnityEngine;
 
@@ -23,6 +24,7 @@ public class iTween : MonoBehaviour
 
     public static void ScaleBy(GameObject target, Hashtable args)
     {
+        Console.WriteLine("tween: ScaleBy(" + target.name + ", " + args["name"] + ")");
         iTween tween = target.AddComponent<iTween>();
         Vector3 amount = (Vector3)args["amount"], scale = target.transform.localScale;
         tween.tweenName = (string)args["name"];
@@ -35,6 +37,7 @@ public class iTween : MonoBehaviour
 
     public static void StopByName(GameObject target, string name, bool includechildren)
     {
+        Console.WriteLine("tween: StopByName(" + target.name + ", " + name + ")");
         foreach (iTween tween in target.GetComponents<iTween>())
             if (tween.tweenName == name) Destroy(tween);
     }

@@ -48,8 +48,9 @@ public class JobTests : Play
     [Fact]
     public void ClassicRoundEndPaysCoinsAndPostsTheNamedScore()
     {
-        Act("click Classic");
-        string end = EndRound(GameState.States.END_CLAS, 1260);
+        ClassicRound();
+        Act("score 1260");
+        string end = Act("end");
         Assert.Contains("Your score: 1260\n    You have received 13 Golden Coins in reward!", end);
         Assert.Equal(613, Balance("currency_gc"));
         Act("type NameField bob");
@@ -63,8 +64,12 @@ public class JobTests : Play
     [Fact]
     public void StoryLevelEndGivesStarsRecordNextLevelAndCoins()
     {
-        PlayerState.Instance.collectedItemsTotal = PlayerState.Instance.collectedItems = 2;
-        string end = EndStoryLevel(0, 2500);
+        Act("click Story");
+        Act("click 1");
+        Act("click Play");
+        Act("score 2500");
+        Act("break");
+        string end = Act("end");
         Assert.Contains("text Title: Level 1 Complete!", end);
         Assert.Contains("text Message: You have received 25 Golden Coins in reward!", end);
         Assert.True(GameObject.Find("Star2") != null && GameObject.Find("Star3") == null);
@@ -145,10 +150,8 @@ public class JobTests : Play
     [Fact]
     public void RoundEndOfferUsesATurnBonusWhilePlayIsFrozen()
     {
-        GameState.curState = GameState.States.CLASSIC;
-        Load("gameScene");
-        DialogManager.Instance.showDialog(false);
-        Assert.Contains("You have 3 bonuses to extend the round", Act("wait 0.1"));
+        ClassicRound();
+        Assert.Contains("You have 3 bonuses to extend the round", Act("offer"));
         Assert.Equal(GameField.State.frozen, GameField.instance.GetState());
         string after = Act("click Add More Turns");
         Assert.Contains("text TurnsLeft: 40", after);
@@ -200,15 +203,12 @@ public class JobTests : Play
     public void AnalyticsLogsTheSessionRoundsAndWhatARoundLeftBehind()
     {
         Assert.Contains("analytics: session started", Log);
-        Act("click Classic");
-        Act("click Play");
-        Act("click Play");
+        ClassicRound();
         Assert.Contains("analytics: event GAMEMODE {GAMEMODE=CLASIC}", Log);
-        PlayerState.Instance.frozenCellsTotal = 3;
-        EndRound(GameState.States.END_CLAS, 100);
+        Act("end");
         Assert.Contains("analytics: event ROUND_ENDED", Log);
         Assert.Contains("analytics: event CLASSSIC_ROUND_DURATION", Log);
-        Assert.Contains("analytics: event FROZEN_CELL_COUNT {FROZEN_CELL_COUNT=3}", Log);
+        Assert.Contains("analytics: event FROZEN_CELL_COUNT {FROZEN_CELL_COUNT=1}", Log);
         EngineHost.Pause(true);
         Assert.Contains("analytics: event ROUNDS_PER_SESSION {ROUNDS_PER_SESSION=1}", Log);
     }
@@ -249,15 +249,13 @@ public class JobTests : Play
     [Fact]
     public void FrozenCellDrawsOverItsGemAndBreaksWithTheGlassSound()
     {
-        GameState.curState = GameState.States.CLASSIC;
-        Load("gameScene");
-        IceCell cell = Object.FindObjectOfType<IceCell>();
-        MeshRenderer ice = cell.GetComponentInChildren<MeshRenderer>();
+        ClassicRound();
+        MeshRenderer ice = Object.FindObjectOfType<IceCell>().GetComponentInChildren<MeshRenderer>();
         Assert.Equal(1, ice.sortingOrder);
         Assert.Equal(0.8f, ice.material.color.a);
-        cell.DeleteCell();
-        EngineHost.Frame();
+        Act("break");
         Assert.Contains("sound: glass break", Log);
+        Assert.Equal(1, PlayerState.Instance.frozenCellsDestroyed);
         Assert.Null(Object.FindObjectOfType<IceCell>());
     }
 

@@ -50,6 +50,14 @@ public abstract class Play
         return Act("wait 1");
     }
 
+    /// <summary>Classic from the main menu: the first Play shows help, the second starts the round.</summary>
+    protected static void ClassicRound()
+    {
+        Act("click Classic");
+        Act("click Play");
+        Act("click Play");
+    }
+
     /// <summary>The end of a round as the game field leaves it.</summary>
     protected static string EndRound(GameState.States state, int points)
     {

@@ -163,16 +163,14 @@ public class RuleTests : Play
     [Fact]
     public void RoundEndOfferIsSkippedInAWonStoryLevelAndOffersTheStoreWithoutBonuses()
     {
-        LoadStoryLevel(0);
+        LoadStoryLevel(1);
         Load("StoryGameScene");
-        PlayerState.Instance.points = 3000;
-        DialogManager.Instance.showDialog(true);
-        Assert.DoesNotContain("Attention", Act("wait 0.1"));
-        PlayerState.Instance.points = 0;
         StoreInventory.TakeItem("bonus1", 3);
-        DialogManager.Instance.showDialog(true);
-        Assert.Contains("several seconds left", Act("wait 0.1"));
+        Act("score 3000");
+        Assert.Contains("several seconds left", Act("offer"));
         Assert.Contains("text Title: Level Extension", Act("click Open Store"));
+        Act("break");
+        Assert.DoesNotContain("Attention", Act("offer"));
     }
 
     [Fact]
