@@ -85,6 +85,9 @@ internal class ADVT : MonoBehaviour
 		// Use this for initialization
 		void Start ()
 		{
+				if (Application.platform != RuntimePlatform.Android) {
+						return;
+				}
 				advt = new AndroidJavaObject ("com.elrenor.ads.ADVT",
 			                         ADVT.getCurrentActivity ());
 		

@@ -404,7 +404,13 @@ public class EndGameMenu : MonoBehaviour
         if (GameState.curState == GameState.States.STORY)
         {
             // Loads the data for the level after the current one, then opens its description
-            // screen.
+            // screen. After the last level, the levels menu opens instead.
+            if (LevelConstructor.instance.curLevelIndex + 1 >= LevelsLoader.instance.levelsAsset.levels.Length)
+            {
+                LoadingScreen.Instance.ShowLoadingScreen();
+                Application.LoadLevel("levelsMenu");
+                return;
+            }
             LevelConstructor.instance.LoadLevel(LevelsLoader.instance.levelsAsset.levels[LevelConstructor.instance.curLevelIndex+1].levelData.text, LevelConstructor.instance.curLevelIndex+1);
             Application.LoadLevel("levelDescription");
         }
@@ -423,8 +429,10 @@ public class EndGameMenu : MonoBehaviour
             // Without a login, the typed name is used with line breaks removed.
             _name = nameField.text.Replace("\n", string.Empty);
         }
-        PostScore();
-        LoadMainScene();
+        if (PostScore())
+            LoadMainScene();
+        else
+            PostLocal();
     }
 
     public void OnCloseButton()
@@ -463,10 +471,11 @@ public class EndGameMenu : MonoBehaviour
         this.message.text = sb.ToString();
     }
 
-    private void PostScore()
+    private bool PostScore()
     {
         // A client older than the latest version may not post. The only button on that dialog
-        // resets to BEGIN and loads scene 0.
+        // resets to BEGIN and loads scene 0. Gives false where the dialog or an empty name decides
+        // the next scene, so the caller doesn't load the mode menu over it.
         if(NewVersionChecker.Instance.latestVer > NewVersionChecker.Instance.curentVersion )
         {    DialogBoxManager.Instance.createDialogBox("Sorry", "You can not post you result to global score table due to yoa using old version of the game.", null, () =>
                 {
@@ -476,7 +485,7 @@ public class EndGameMenu : MonoBehaviour
 
                 },
                null, null);
-                 return;
+                 return false;
         }
         FluryMeneger.getInstance().LogScoreWasPublishedEvent();
 
@@ -485,7 +494,7 @@ public class EndGameMenu : MonoBehaviour
         {
             LoadingScreen.Instance.ShowLoadingScreen();
             Application.LoadLevel(0);
-            return;
+            return false;
         }
         PlayerState.Instance.playerName = _name;
         try
@@ -504,6 +513,7 @@ public class EndGameMenu : MonoBehaviour
         {
             Debug.Log(e.Message);
         }
+        return true;
     }
 
     private void LoadMainScene()

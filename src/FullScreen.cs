@@ -63,6 +63,7 @@ public class FullScreen : MonoBehaviour {
 			yield break;	
 		}
 		ADVT.Instance.ShowFullScreenStatic (interstitialContent);
+		interstitialContent = null;
 
 	}
 	

@@ -78,6 +78,8 @@ public class JobTests : Play
         Assert.Contains("sound: win", Log);
         Assert.StartsWith("[levelDescription]", Act("click Play Next"));
         Assert.Equal(1, LevelConstructor.instance.curLevelIndex);
+        EndStoryLevel(2, 2500);
+        Assert.StartsWith("[levelsMenu]", Act("click Play Next"));
     }
 
     [Fact]

@@ -65,7 +65,9 @@ public class RuleTests : Play
             Act("type NameField bob");
             EngineHost.Click("Share");
             Assert.Equal("Sorry", DialogBoxManager.Instance.DialogBox.GetComponentInChildren<DialogBox>().title.text);
-            Assert.Contains("scores are not loaded", Act("wait 1"));
+            Assert.Contains("text Title: Sorry", Act("wait 1"));
+            Assert.StartsWith("[mainMenu]", Act("click CloseButton"));
+            Assert.Equal(GameState.States.BEGIN, GameState.curState);
             Assert.DoesNotContain("SCORE_PUBLISHED", Log);
         }
     }
@@ -75,7 +77,8 @@ public class RuleTests : Play
     {
         Act("click Classic");
         EndRound(GameState.States.END_CLAS, 900);
-        Assert.Contains("scores are not loaded", Act("click Share"));
+        Assert.StartsWith("[mainMenu]", Act("click Share"));
+        Act("click Classic");
         Assert.Contains("1.   -  900", Act("swipe left"));
     }
 
