@@ -18,7 +18,7 @@ public class AchievmentsMenu : MonoBehaviour
     /// Set in Awake and cleared in OnDestroy. Menu items reach Blender through it, so it is null
     /// once this menu is destroyed.
     /// </summary>
-    public static AchievmentsMenu Instcance;
+    public static AchievmentsMenu Instance;
 
     public RectTransform ScrollableAreaRectTransform;
 
@@ -53,11 +53,11 @@ public class AchievmentsMenu : MonoBehaviour
     }
     void Awake()
     {
-        Instcance = this;
+        Instance = this;
     }
     void OnDestroy()
     {
-        Instcance = null;
+        Instance = null;
     }
     void CreateAchivmentMenuItem(GemsAchivment achivment)
     {

@@ -92,7 +92,7 @@ public class AhievmentsMenuItem : MonoBehaviour
             {
                 // Reaches the menu through its static instance, which must still exist when this
                 // button is pressed.
-                AchievmentsMenu.Instcance.Blender.SetActive(false);
+                AchievmentsMenu.Instance.Blender.SetActive(false);
                 Destroy(DialogBoxManager.Instance.DialogBox);
                 Market.Instance.pm.Show(false);
             }));

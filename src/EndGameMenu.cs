@@ -271,7 +271,7 @@ public class EndGameMenu : MonoBehaviour
     /// Zero leaves the star container hidden. Stars are shown cumulatively, so 2 shows the first
     /// two.
     /// </summary>
-    private void SetStartCount(int i)
+    private void SetStarCount(int i)
     {
         if (i == 0)
         {
@@ -331,15 +331,15 @@ public class EndGameMenu : MonoBehaviour
             title.text = "Level " + (LevelConstructor.instance.curLevelIndex + 1) + " Complete!";
             if (LevelConstructor.instance.curLevel.targets.score.bronze <= scoresToDisplay && scoresToDisplay < LevelConstructor.instance.curLevel.targets.score.silver)
             {
-                SetStartCount(1);
+                SetStarCount(1);
             }
             else if ((LevelConstructor.instance.curLevel.targets.score.silver <= scoresToDisplay) && (scoresToDisplay < LevelConstructor.instance.curLevel.targets.score.gold))
             {
-                SetStartCount(2);
+                SetStarCount(2);
             }
             else if (LevelConstructor.instance.curLevel.targets.score.gold <= scoresToDisplay)
             {
-                SetStartCount(3);
+                SetStarCount(3);
             }
 
         }
@@ -569,9 +569,9 @@ public class EndGameMenu : MonoBehaviour
 
     private void SubmitHS()
     {
-        Dictionary<string, string> dic1 = new Dictionary<string, string>();
-        dic1["scoreClss"] = _playerState.highScoreClassic.ToString();
-        dic1["scoreSurv"] = _playerState.highScoreSurviaval.ToString();
+        Dictionary<string, string> highScores = new Dictionary<string, string>();
+        highScores["scoreClss"] = _playerState.highScoreClassic.ToString();
+        highScores["scoreSurv"] = _playerState.highScoreSurviaval.ToString();
     }
     private void PostLocal()
     {

@@ -80,7 +80,7 @@ public class Highscore
 		/// Returns null while the request is pending, empty when the reply lacks the marker text,
 		/// otherwise the list with the marker removed.
 		/// </summary>
-		public string CheckReSult()
+		public string CheckResult()
 		{
 			if (www.isDone) {
 				string postResult = www.text;
@@ -107,7 +107,7 @@ public class Highscore
 				// Highlights the first line holding both the player's name and last score; if the
 				// name is missing the score is appended as entry 16 in red.
 				if (s.Contains (PlayerState.Instance.playerName)) {
-					string addedStr = GetLInWichContainsSubstring (s, PlayerState.Instance.playerName, PlayerState.Instance.lastResult.ToString ());
+					string addedStr = GetLineWhichContainsSubstring (s, PlayerState.Instance.playerName, PlayerState.Instance.lastResult.ToString ());
 					if (addedStr != null) {
 						string SubStrReplacement = "<color=red>" + addedStr + "</color>";
 						s = s.Replace(addedStr, SubStrReplacement);
@@ -119,7 +119,7 @@ public class Highscore
 			return s;				
 		}
 		
-		string GetLInWichContainsSubstring(string source, string name, string score)
+		string GetLineWhichContainsSubstring(string source, string name, string score)
 		{
 			string[] lines = source.Split('\n');
 			foreach(string str in lines){
@@ -155,6 +155,6 @@ public class Highscore
 	
 	public interface InforReciver
 	{
-		string CheckReSult();
+		string CheckResult();
 	}
 }

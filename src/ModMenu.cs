@@ -151,7 +151,7 @@ public class ModMenu : MonoBehaviour
 		// Neither table is drawn until a receiver has arrived, including the personal one.
 		if(res != null)
 		{
-			scores = res.CheckReSult();
+			scores = res.CheckResult();
 			if(curTable == Tables.ONLINE)
 			{
 				DrawOnlineScoreTable();
