@@ -77,7 +77,7 @@ public class AchievmentsMenu : MonoBehaviour
 
     decimal GetStarsCount()
     {
-      return (decimal)GemsAchivmentsSingleton.Instance.starCount;
+      return GemsAchivmentsSingleton.Instance.starCount;
     }
 
     // Use this for initialization

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public static class AdsStatusChecker  {
 
@@ -7,7 +6,7 @@ public static class AdsStatusChecker  {
 	/// True once the no-ads item has a positive balance in the Soomla inventory.
 	/// </summary>
 	public static bool isNoAdsPurchased{
-		get{ return Convert.ToBoolean(Soomla.Store.StoreInventory.GetItemBalance(GemsAssets.NoAdsLtvg.ItemId) > 0); }
+		get{ return Soomla.Store.StoreInventory.GetItemBalance(GemsAssets.NoAdsLtvg.ItemId) > 0; }
 	}
 
 

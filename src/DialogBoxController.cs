@@ -36,11 +36,11 @@ public class DialogBoxController : MonoBehaviour {
         // The wide panel is the one animated out whenever the narrow panel is inactive.
         if (DialogBoxPanel.active)
         {
-            DialogBoxPanel.GetComponent<Animator>().runtimeAnimatorController = destroyDialogBoxController as RuntimeAnimatorController;
+            DialogBoxPanel.GetComponent<Animator>().runtimeAnimatorController = destroyDialogBoxController;
         }
         else
         {
-            DialogBoxWidePanel.GetComponent<Animator>().runtimeAnimatorController = destroyDialogBoxController as RuntimeAnimatorController;
+            DialogBoxWidePanel.GetComponent<Animator>().runtimeAnimatorController = destroyDialogBoxController;
         }
         // Waits half a second so the closing animation can play before the object is destroyed.
         yield return new WaitForSeconds (0.5f);

@@ -132,20 +132,18 @@ public class FluryMeneger : MonoBehaviour {
         {
             LogEvent("Level " + LevelConstructor.instance.curLevelIndex + " started");
 
-            string eventId = events.levelsPopularity;
             Dictionary<string, string> p = new Dictionary<string, string>();
             p.Add("number", string.Empty + LevelConstructor.instance.curLevelIndex);
 
-            LogEvent(eventId, p);
+            LogEvent(events.levelsPopularity, p);
         }
     }
 
     public void LogTurnLength(float t)
     {
-        string eventId = events.turnLength;
         Dictionary<string, string> p = new Dictionary<string, string>();
         p.Add(events.turnLength, ((int)t).ToString());
-        LogEvent(eventId, p);
+        LogEvent(events.turnLength, p);
     }
 
     public void LogRoundEnded()
@@ -155,10 +153,9 @@ public class FluryMeneger : MonoBehaviour {
 
     void LogRoundCount()
     {
-        string eventId = events.roundCount;
         Dictionary<string, string> p = new Dictionary<string, string>();
         p.Add(events.roundCount, roundCount.ToString());
-        LogEvent(eventId, p);
+        LogEvent(events.roundCount, p);
     }
 
     /// <summary>
@@ -207,10 +204,9 @@ public class FluryMeneger : MonoBehaviour {
 
     void LogSpetialCrystalCount(int i)
     {
-        string eventId = events.SpecialCristalsCount;
         Dictionary<string, string> p = new Dictionary<string, string>();
         p.Add(events.SpecialCristalsCount, i.ToString());
-        LogEvent(eventId, p);
+        LogEvent(events.SpecialCristalsCount, p);
     }
 
     public void LogSoundMuted()
@@ -225,19 +221,17 @@ public class FluryMeneger : MonoBehaviour {
 
     void LogClassRoundDuration(float t)
     {
-        string eventId = events.classicRoundLength;
         Dictionary<string, string> p = new Dictionary<string, string>();
         // Seconds with their fraction, e.g. 93.42; turn lengths are cut to whole seconds.
         p.Add(events.classicRoundLength, t.ToString());
-        LogEvent(eventId, p);
+        LogEvent(events.classicRoundLength, p);
     }
 
     void LogFrozenCells(int count)
     {
-        string eventId = events.frozenCelsCount;
         Dictionary<string, string> p = new Dictionary<string, string>();
         p.Add(events.frozenCelsCount, count.ToString());
-        LogEvent(eventId, p);
+        LogEvent(events.frozenCelsCount, p);
     }
 
     public void TurnWasMade()
@@ -258,7 +252,6 @@ public class FluryMeneger : MonoBehaviour {
             // Buffered points count toward completion and score, e.g. 1200 + 300 gives 1500.
             int pointsInTotal = ps.points+ps.pointsBuffer;
 
-            string eventId = events.StoryModeLevelResults;
             Dictionary<string, string> p = new Dictionary<string, string>();
             // Shown as 1-based, so index 0 is reported as level 1; the popularity event logs the
             // raw index.
@@ -280,7 +273,7 @@ public class FluryMeneger : MonoBehaviour {
                 p.Add("Runes_Left", count.ToString());
             }
 
-            LogEvent(eventId, p);
+            LogEvent(events.StoryModeLevelResults, p);
         }
     }
 

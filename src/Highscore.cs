@@ -26,17 +26,13 @@ public class Highscore
 	{
 		isPostScoreCorutineStarted = true;
 		// Create a form object for sending high score data to the server
-		string _name = name;
-		int _score = score;
-		string key = secretKey;
-
 		WWWForm form = new WWWForm ();
 		// The name of the player submitting the scores
-		form.AddField ("name", _name);
+		form.AddField ("name", name);
 		// The score
-		form.AddField ("score", _score);
+		form.AddField ("score", score);
 
-		form.AddField("key", key);
+		form.AddField("key", secretKey);
 		// The game version goes with every request, so NewVersionChecker.Instance must exist
 		// before a score is posted or fetched.
 		form.AddField ("ver", NewVersionChecker.Instance.curentVersion);

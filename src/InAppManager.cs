@@ -173,17 +173,15 @@ public class InAppManager : MonoBehaviour
     /// </summary>
     public int getNumberOfItem(string id)
     {
-        int num;
         try
         {
-            num = StoreInventory.GetItemBalance(id);
+            return StoreInventory.GetItemBalance(id);
         }
         catch (System.Exception e)
         {
             Debug.LogException(e);
-            num = 0;
+            return 0;
         }
-        return num;
     }
 
 	/// <summary>
