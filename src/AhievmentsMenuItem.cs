@@ -75,7 +75,7 @@ public class AhievmentsMenuItem : MonoBehaviour
     {
         // The gold balance is checked against cost before BuyItem. The item is then marked
         // unlocked locally, without reading the store back.
-        if (cost <= StoreInventory.GetItemBalance("currency_gc"))
+        if (cost <= StoreInventory.GetItemBalance(GemsAssets.BonusPointsItemId))
         {
             StoreInventory.BuyItem(achivment.id.ToString());
             achivment.isLocked = false;

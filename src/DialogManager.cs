@@ -37,7 +37,7 @@ public class DialogManager : MonoBehaviour {
         {
             // The "bonus1" count decides between offering to spend a bonus and pointing to the
             // store.
-            int currentBonus = InAppManager.Instance.getNumberOfItem("bonus1");
+            int currentBonus = InAppManager.Instance.getNumberOfItem(GemsAssets.Bonus1ItemId);
             if (GameField.instance != null)
             {
                 // Play stays frozen while the offer is open. Close and the use buttons unfreeze it

@@ -175,7 +175,7 @@ public class EndGameMenu : MonoBehaviour
         if (makeRecived & bpRecived > 0)
         {
             GemsAchivmentsSingleton.Instance.BonusScore += bpRecived;
-            StoreInventory.GiveItem("currency_gc", bpRecived);
+            StoreInventory.GiveItem(GemsAssets.BonusPointsItemId, bpRecived);
         }
         // Every 9 in starCount grants 300 golden coins, and the remainder carries over. For
         // example, 10 becomes 1.

@@ -69,10 +69,10 @@ public class Market : MonoBehaviour
 
     private void addStartItems()
     {
-        StoreInventory.GiveItem("currency_gc", 600);
-        StoreInventory.GiveItem("bonus1", 3);
-        StoreInventory.GiveItem("bonus2", 3);
-        StoreInventory.GiveItem("bonus3", 3);
+        StoreInventory.GiveItem(GemsAssets.BonusPointsItemId, 600);
+        StoreInventory.GiveItem(GemsAssets.Bonus1ItemId, 3);
+        StoreInventory.GiveItem(GemsAssets.Bonus2ItemId, 3);
+        StoreInventory.GiveItem(GemsAssets.Bonus3ItemId, 3);
     }
 	
 	public void ShowMarket()
@@ -151,7 +151,7 @@ public class Market : MonoBehaviour
             p3.icon = itemIcon;
             p3.name = GemsAssets.NoAdsLtvg.Name;
             p3.description = GemsAssets.NoAdsLtvg.Description;
-            p3.cost = 2.99f;
+            p3.cost = (float)GemsAssets.NoAdsLifetimeProductCost;
             p3.purchaseId = GemsAssets.NoAdsLtvg.ItemId;
             p3.curency = Purchase.Curencies.Dollar;
             p3.descriptionSearchKey = "no_ads_descritption";
@@ -163,7 +163,7 @@ public class Market : MonoBehaviour
 		p4.icon = itemIcon;
 		p4.name = GemsAssets.TinyGoldPack.Name;
 		p4.description = GemsAssets.TinyGoldPack.Description;
-		p4.cost = 0.99f;
+		p4.cost = (float)GemsAssets.TinyGoldPackProductCost;
 		p4.purchaseId = GemsAssets.TinyGoldPack.ItemId;
 		p4.curency = Purchase.Curencies.Dollar;
 		p4.descriptionSearchKey = "tiny_pack_descritption";
@@ -174,7 +174,7 @@ public class Market : MonoBehaviour
 		p5.icon = itemIcon;
 		p5.name = GemsAssets.SmallGoldPack.Name;
 		p5.description = GemsAssets.SmallGoldPack.Description;
-		p5.cost = 1.99f;
+		p5.cost = (float)GemsAssets.SmalGoldPackProductCost;
 		p5.purchaseId = GemsAssets.SmallGoldPack.ItemId;
 		p5.curency = Purchase.Curencies.Dollar;
 		p5.descriptionSearchKey = "small_pack_descritption";
@@ -184,7 +184,7 @@ public class Market : MonoBehaviour
 		p6.icon = itemIcon;
 		p6.name = GemsAssets.MediumGoldPack.Name;
 		p6.description = GemsAssets.MediumGoldPack.Description;
-		p6.cost = 2.99f;
+		p6.cost = (float)GemsAssets.MediumGoldPackProductCost;
 		p6.purchaseId = GemsAssets.MediumGoldPack.ItemId;
 		p6.curency = Purchase.Curencies.Dollar;
 		p6.descriptionSearchKey = "medium_pack_descritption";
@@ -194,7 +194,7 @@ public class Market : MonoBehaviour
 		p7.icon = itemIcon;
 		p7.name = GemsAssets.LargeGoldPack.Name;
 		p7.description = GemsAssets.LargeGoldPack.Description;
-		p7.cost = 6.99f;
+		p7.cost = (float)GemsAssets.LargeGoldPackProductCost;
 		p7.purchaseId = GemsAssets.LargeGoldPack.ItemId;
 		p7.curency = Purchase.Curencies.Dollar;
 		p7.descriptionSearchKey = "large_pack_descritption";
@@ -204,7 +204,7 @@ public class Market : MonoBehaviour
 		p8.icon = itemIcon;
 		p8.name = GemsAssets.UltimateGoldPack.Name;
 		p8.description = GemsAssets.UltimateGoldPack.Description;
-		p8.cost = 9.99f;
+		p8.cost = (float)GemsAssets.UltimateGoldPackProductCost;
 		p8.purchaseId = GemsAssets.UltimateGoldPack.ItemId;
 		p8.curency = Purchase.Curencies.Dollar;
 		p8.descriptionSearchKey = "ultimate_pack_descritption";
@@ -219,8 +219,8 @@ public class Market : MonoBehaviour
 		p9.cost = GemsAssets.BonusGood1Cost;
 		p9.purchaseId = GemsAssets.Bonus1Good.ItemId;
 		p9.curency = Purchase.Curencies.BonusPoint;
-		p9.titleSearchKey = "bonus1_title";
-		p9.descriptionSearchKey = "bonus1_description";
+		p9.titleSearchKey = GemsAssets.Bonus1TitleSearchKey;
+		p9.descriptionSearchKey = GemsAssets.Bonus1DescriptionSearchKey;
 
 	}
 	

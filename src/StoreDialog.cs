@@ -88,7 +88,7 @@ public class StoreDialog : MonoBehaviour
 
     public void UpdateMessage()
     {
-        int coins = StoreInventory.GetItemBalance("currency_gc");
+        int coins = StoreInventory.GetItemBalance(GemsAssets.BonusPointsItemId);
         Message.text = coins.ToString();
     }
 }
