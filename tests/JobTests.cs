@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, started as the user starts it.</summary>
+/// <summary>One test for each use of the game, started as the user starts it.</summary>
 public class JobTests : Play
 {
     [Fact]

@@ -4,7 +4,7 @@ using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that those uses rest on.</summary>
 public class RuleTests : Play
 {
     [Fact]
